@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExplosaoFinal : MonoBehaviour {
+
+	void Start () {
+		GetComponent<Animator>().SetTrigger("Atirou");
+	}
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class GUITextSize : MonoBehaviour {
+
+	public float tamanhoLetraOriginal;
+
+	bool jaIniciei;
+
+	void Update () {
+		if (!jaIniciei) {
+			GetComponent<GUIText>().fontSize = (int) Utils.H(tamanhoLetraOriginal);
+			jaIniciei = true;
+		}
+	}
+
+}

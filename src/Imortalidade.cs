@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Imortalidade : MonoBehaviour {
+	
+	void Awake(){
+		DontDestroyOnLoad(gameObject);
+	}
+}

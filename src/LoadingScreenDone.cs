@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoadingScreenDone : MonoBehaviour
+{
+    void Awake()
+    {
+        LoadingScreen.CarregouCenaAtual();
+    }
+}

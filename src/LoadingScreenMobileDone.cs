@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoadingScreenMobileDone : MonoBehaviour
+{
+    void Awake()
+    {
+        LoadingScreen.CarregouCenaVaziaMobile();
+    }
+}
