@@ -8,7 +8,7 @@ public class GUITextSize : MonoBehaviour {
 
 	void Update () {
 		if (!jaIniciei) {
-			GetComponent<GUIText>().fontSize = (int) Utils.H(tamanhoLetraOriginal);
+			GetComponent<GUIText>().fontSize = (int) Utils.ScaleHeight(tamanhoLetraOriginal);
 			jaIniciei = true;
 		}
 	}

@@ -42,21 +42,21 @@ public class LoadingScreen : MonoBehaviour
         mostrarBarraLoading = false;
         if (centBarHor)
         {
-            rectFinalProgressBar = new Rect(Screen.width/2 - Utils.W(rProgressBar.width)/2, Utils.H(rProgressBar.y),
-                                            Utils.W(rProgressBar.width),
-                                            Utils.H(rProgressBar.height));
-            rectFinalProgressBarBackground = new Rect(Screen.width/2 - Utils.W(rProgressBackground.width)/2, Utils.H(rProgressBackground.y),
-                                                      Utils.W(rProgressBackground.width),
-                                                      Utils.H(rProgressBackground.height));
+            rectFinalProgressBar = new Rect(Screen.width/2 - Utils.ScaleWidth(rProgressBar.width)/2, Utils.ScaleHeight(rProgressBar.y),
+                                            Utils.ScaleWidth(rProgressBar.width),
+                                            Utils.ScaleHeight(rProgressBar.height));
+            rectFinalProgressBarBackground = new Rect(Screen.width/2 - Utils.ScaleWidth(rProgressBackground.width)/2, Utils.ScaleHeight(rProgressBackground.y),
+                                                      Utils.ScaleWidth(rProgressBackground.width),
+                                                      Utils.ScaleHeight(rProgressBackground.height));
         }
         else
         {
-            rectFinalProgressBar = new Rect(Utils.W(rProgressBar.x), Utils.H(rProgressBar.y),
-                                            Utils.W(rProgressBar.width),
-                                            Utils.H(rProgressBar.height));
-            rectFinalProgressBarBackground = new Rect(Utils.W(rProgressBackground.x), Utils.H(rProgressBackground.y),
-                                                      Utils.W(rProgressBackground.width),
-                                                      Utils.H(rProgressBackground.height));
+            rectFinalProgressBar = new Rect(Utils.ScaleWidth(rProgressBar.x), Utils.ScaleHeight(rProgressBar.y),
+                                            Utils.ScaleWidth(rProgressBar.width),
+                                            Utils.ScaleHeight(rProgressBar.height));
+            rectFinalProgressBarBackground = new Rect(Utils.ScaleWidth(rProgressBackground.x), Utils.ScaleHeight(rProgressBackground.y),
+                                                      Utils.ScaleWidth(rProgressBackground.width),
+                                                      Utils.ScaleHeight(rProgressBackground.height));
         }
     }
 

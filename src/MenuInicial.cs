@@ -84,11 +84,11 @@ public class MenuInicial : MonoBehaviour {
 	}
 	
 	void TelaInicial () {
-		if (GUI.Button(new Rect(Screen.width / 2 - Utils.W(100), Screen.height / 2 - Utils.H(60), Utils.W(200), Utils.H(50)), "Start", Utils.skinEspecial.button)) {
+		if (GUI.Button(new Rect(Screen.width / 2 - Utils.ScaleWidth(100), Screen.height / 2 - Utils.ScaleHeight(60), Utils.ScaleWidth(200), Utils.ScaleHeight(50)), "Start", Utils.skinEspecial.button)) {
 			SoundManager.Botao ();
 			LoadingScreen.CarregarCenaDiferente (cenaPrincipal);
 		}
-		if (GUI.Button(new Rect(Screen.width / 2 - Utils.W(100), Screen.height / 2 + Utils.H(10), Utils.W(200), Utils.H(50)), "Credits", Utils.skinEspecial.button)) {
+		if (GUI.Button(new Rect(Screen.width / 2 - Utils.ScaleWidth(100), Screen.height / 2 + Utils.ScaleHeight(10), Utils.ScaleWidth(200), Utils.ScaleHeight(50)), "Credits", Utils.skinEspecial.button)) {
 			SoundManager.Botao ();
 			FadeGUI (10);
 		}
@@ -99,7 +99,7 @@ public class MenuInicial : MonoBehaviour {
 	}
 
 	void Voltar (int posicao) {
-		if (GUI.Button (new Rect (Screen.width - Utils.W(130), Screen.height - Utils.H(55), Utils.W(120), Utils.H(45)), "Voltar", Utils.skinEspecial.button) && podeClicar) {
+		if (GUI.Button (new Rect (Screen.width - Utils.ScaleWidth(130), Screen.height - Utils.ScaleHeight(55), Utils.ScaleWidth(120), Utils.ScaleHeight(45)), "Voltar", Utils.skinEspecial.button) && podeClicar) {
 			SoundManager.Botao ();
 			FadeGUI (posicao);
 		}
