@@ -25,6 +25,7 @@ public class LoadingScreen : MonoBehaviour
     }
 
     private string sceneToLoad;
+    private string cenaEscolhida;
     private bool cenaCarregada;
     private bool mostrarStatusLoading;
     private bool mostrarBarraLoading;
@@ -223,7 +224,7 @@ public class LoadingScreen : MonoBehaviour
         {
             if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                Instance.sceneToLoad = novaCena;
+                Instance.cenaEscolhida = novaCena;
                 Instance.CarregarCenaDiferenteB(Instance.cenaVazia);
             }
             else
@@ -253,6 +254,6 @@ public class LoadingScreen : MonoBehaviour
 
     public static void CarregouCenaVaziaMobile()
     {
-        Instance.CarregarCenaDiferenteMobile(Instance.sceneToLoad);
+        Instance.CarregarCenaDiferenteMobile(Instance.cenaEscolhida);
     }
 }
