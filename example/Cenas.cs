@@ -111,6 +111,7 @@ public static class Cenas {
 		menu.usarFadeTransicao = true;
 		menu.somIniciar = Som ("Iniciar");
 		menu.fundoTela = new Texture2D (1600, 900);
+		menu.creditos = "Radar - a game for two players, one radar and one rebel fleet.";
 
 		GameObject fundo = Objeto ("Fundo");
 		fundo.AddComponent<GUITexture> ().texture = new Texture2D (1024, 768);

@@ -5,6 +5,7 @@ public class MenuInicial : MonoBehaviour {
 	#region VARIABLES
 
 	public string cenaPrincipal;
+	public string creditos;
 	public AudioClip somIniciar;
 	public bool usarDelayAuto, clicouPassou, usarFadeTransicao;
 	public Texture2D fundoTela;
@@ -95,7 +96,7 @@ public class MenuInicial : MonoBehaviour {
 	}
 
 	void TelaCredits () {
-		
+		GUI.Label(new Rect(Screen.width / 2 - Utils.ScaleWidth(300), Screen.height / 2 - Utils.ScaleHeight(150), Utils.ScaleWidth(600), Utils.ScaleHeight(250)), creditos, Utils.skinEspecial.label);
 	}
 
 	void Voltar (int posicao) {
