@@ -55,7 +55,9 @@ public abstract class Cenario {
 		Host.SetAxis ("Horizontal2", 1);
 		Host.Step ();
 		Host.SetAxis ("Horizontal2", 0);
-		return grupos.OrderByDescending (g => Mathf.Abs (g.transform.position.x - antes[Array.IndexOf (grupos, g)])).First ();
+		GruposDentroRadar atual = grupos.OrderByDescending (g => Mathf.Abs (g.transform.position.x - antes[Array.IndexOf (grupos, g)])).First ();
+		Assert.Equal (PlayerRebelde.Instance.velMovGrupo, atual.transform.position.x - antes[Array.IndexOf (grupos, atual)], 3);
+		return atual;
 	}
 
 	// Fires, and puts the target under the crosshair just before the shot lands.

@@ -45,7 +45,11 @@ public class JogoTests : Cenario {
 		Host.PressKey (KeyCode.Space);
 		Assert.True (Imprimiu ("sound TiroCarregou", inicio));
 		Assert.True (Imprimiu ("sound HitFalhou", inicio));
-		Host.Wait (0.6f);
+		Assert.True (PlayerRadar.Instance.naveAnimacao.GetComponent<SpriteRenderer> ().enabled);
+		Host.Wait (0.3f);
+		Assert.True (PlayerRadar.Instance.tiroLaser.GetComponent<SpriteRenderer> ().enabled);
+		Host.Wait (0.3f);
+		Assert.False (PlayerRadar.Instance.tiroLaser.GetComponent<SpriteRenderer> ().enabled);
 		Assert.InRange (PlayerRadar.Instance.barraObj3.transform.localScale.x, 0.66f, 0.7f);
 		Assert.False (Imprimiu ("sound GanhoTiroBarra", inicio));
 		Host.Wait (2);
@@ -102,6 +106,16 @@ public class JogoTests : Cenario {
 		Atirar (b);
 		Host.PressKey (KeyCode.Return);
 		Assert.Same (c, Atual ());
+	}
+
+	[Fact]
+	public void GrupoDeixadoDesaceleraEDepoisVaga () {
+		GruposDentroRadar a = Atual ();
+		Host.PressKey (KeyCode.Return);
+		Host.Step (10);
+		Assert.InRange (a.currentHorizontalSpeed, -0.005f, 0.005f);
+		Assert.False (a.iniciouNaveIA);
+		Ate (() => a.iniciouNaveIA, 5);
 	}
 
 	[Fact]
@@ -179,6 +193,9 @@ public class JogoTests : Cenario {
 	[Fact]
 	public void MusicaESons () {
 		AudioSource[] fontes = SoundManager.Instance.gameObject.GetComponentsInChildren<AudioSource> ();
+		SoundManagerListener.Instance.transform.position = new Vector3 (1, 2, -10);
+		Host.Step ();
+		Assert.Equal (SoundManagerListener.Instance.transform.position, SoundManager.Instance.gameObject.GetComponentsInChildren<AudioListener> ()[0].transform.position);
 		Host.Wait (1.1f);
 		AudioSource musica = fontes.Single (f => f.clip != null);
 		Assert.Equal ("Musica Jogo", musica.clip.name);
@@ -186,6 +203,8 @@ public class JogoTests : Cenario {
 		Assert.DoesNotContain (fontes, f => f != musica && f.isPlaying);
 
 		SoundManager.MusicaFundoDesligar ();
+		Host.Wait (1.1f);
+		SoundManager.MusicaFundo ();
 		Host.Wait (1.1f);
 		Assert.All (fontes, f => Assert.False (f.isPlaying));
 		SoundManager.MusicaFundoLigar ();
