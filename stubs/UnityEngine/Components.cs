@@ -124,17 +124,14 @@ namespace UnityEngine
 
 	public class Animator : Component
 	{
-		internal readonly HashSet<string> triggers = new HashSet<string>();
-
 		public void SetTrigger(string name)
 		{
-			triggers.Add(name);
 			Engine.Print("anim " + gameObject.name + " " + name);
 		}
 
+		// Nothing plays the animations, so a reset trigger changes nothing that shows.
 		public void ResetTrigger(string name)
 		{
-			triggers.Remove(name);
 		}
 	}
 
