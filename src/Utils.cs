@@ -63,7 +63,7 @@ public class Utils : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Convert.ToInt32 rounds to the nearest integer, and the result is split into hours, minutes
+	/// The whole part of time (cut, not rounded) is split into hours, minutes
 	/// and whole seconds, each padded to two digits. For example, 3725.4 gives totalInteiro 3725,
 	/// horas 1, minutos 2 and segundos 5, so _00h_00m_00s returns "01h 02m 05s". The "ms" formats
 	/// print the seconds with the fractional part kept.
@@ -80,7 +80,7 @@ public class Utils : MonoBehaviour {
 		
 		string	total =	string.Empty;
 		
-		totalInteiro	=	System.Convert.ToInt32(time);
+		totalInteiro	=	(int)time;
 		segundosFloat	=	time - totalInteiro;
 		
 		horas	=	totalInteiro/3600;

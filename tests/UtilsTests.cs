@@ -12,12 +12,13 @@ public class UtilsTests : Cenario {
 	}
 
 	[Fact]
-	public void SecondsToStringArredondaEFormata () {
+	public void SecondsToStringCortaEFormata () {
 		Assert.Equal ("01h 02m 05s", Utils.SecondsToString (3725.4f, SimpleTimeFormat._00h_00m_00s));
-		Assert.Equal ("01h 02m 06s", Utils.SecondsToString (3725.6f, SimpleTimeFormat._00h_00m_00s));
+		Assert.Equal ("01h 02m 05s", Utils.SecondsToString (3725.6f, SimpleTimeFormat._00h_00m_00s));
 		Assert.Equal ("5s", Utils.SecondsToString (3725.4f, SimpleTimeFormat._00s));
 		Assert.Equal ("02m 05s", Utils.SecondsToString (125f, SimpleTimeFormat._00m_00s));
 		Assert.Equal ("02m 05.25s", Utils.SecondsToString (125.25f, SimpleTimeFormat._00m_00ms));
+		Assert.Equal ("00m 59.75s", Utils.SecondsToString (59.75f, SimpleTimeFormat._00m_00ms));
 		Assert.Equal ("00h 02m 15.25s", Utils.SecondsToString (135.25f, SimpleTimeFormat._00h_00m_00ms));
 	}
 
