@@ -99,6 +99,7 @@ public static class Cenas {
 		titulo.clicouPassou = true;
 		titulo.usarDelayAuto = true;
 		titulo.delayAuto = 8;
+		titulo.somIniciar = Som ("Iniciar");
 
 		ComumACena ();
 	}
@@ -109,7 +110,6 @@ public static class Cenas {
 		MenuInicial menu = Objeto ("Menu").AddComponent<MenuInicial> ();
 		menu.cenaPrincipal = "Jogo";
 		menu.usarFadeTransicao = true;
-		menu.somIniciar = Som ("Iniciar");
 		menu.fundoTela = new Texture2D (1600, 900);
 		menu.creditos = "Radar - a game for two players, one radar and one rebel fleet.";
 

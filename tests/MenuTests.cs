@@ -7,6 +7,7 @@ public class MenuTests : Cenario {
 	public void TituloPassaComTeclaDepoisDoFade () {
 		Host.LoadFirstScene ("Inicio");
 		Host.PressKey (KeyCode.A);
+		Assert.True (Imprimiu ("sound Iniciar"));
 		Host.Wait (0.9f);
 		Assert.Equal ("Inicio", Application.loadedLevelName);
 		Host.Wait (0.2f);
