@@ -71,10 +71,11 @@ public class SoundManager : MonoBehaviour {
 	
 	void Awake()
 	{
-		// A later SoundManager returns here and never builds its own listener or sources, so the
-		// first instance stays in charge.
+		// A later SoundManager removes itself here and never builds its own listener or sources,
+		// so the first instance stays in charge.
 		if (Instance != null)
         {
+            Destroy(this);
             return;
         }
         

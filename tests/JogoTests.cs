@@ -220,6 +220,10 @@ public class JogoTests : Cenario {
 		SoundManager.Som (Jogo.hitCerteiro);
 		SoundManager.Botao ();
 		Assert.True (Imprimiu ("sound HitCerteiro", inicio) && Imprimiu ("sound Botao", inicio));
+
+		new GameObject ("SoundManager").AddComponent<SoundManager> ();
+		Host.Step ();
+		Assert.DoesNotContain (Host.Log, linha => linha.Contains (" error "));
 	}
 
 	[Fact]
