@@ -215,7 +215,6 @@ public class LoadingScreen : MonoBehaviour
         yield return async;
         PlayerPrefs.Save();
         mostrarBarraLoading = false;
-        Application.LoadLevel(sceneToLoad);
     }
 
     public static void CarregarCenaDiferente(string novaCena)

@@ -70,5 +70,6 @@ public class MenuTests : Cenario {
 		Assert.False (LoadingScreen.cenaPronta);
 		Ate (() => LoadingScreen.cenaPronta, 1.5f);
 		Assert.Equal ("Jogo", Application.loadedLevelName);
+		Assert.Single (Host.Log, linha => linha.EndsWith (" scene Jogo"));
 	}
 }
