@@ -215,7 +215,24 @@ public class SoundManager : MonoBehaviour {
 					{
 						// The same clip is already playing, so only its volume is restored. For
 						// example, if a fade-out was cancelled at 0.3 and volumeMaximo is 0.8,
-						// this tweens it from 0.3 back to 0.8.
+						// this tweens it from 0.3 back to 0.8. A crossfade to source two still under
+						// way is cancelled, and source two fades out.
+						if(filhoDoisAtivado)
+						{
+							try{
+								iTween.StopByName("filhoUm");
+								iTween.StopByName("filhoDois");
+							}catch{}
+							
+							iTween.AudioTo(Instance.musicaFundoFilhoDoisObjeto , iTween.Hash(
+								"time", musicasDeFundo.tempoTransicao,
+								"volume", 0f,
+								"easetype", iTween.EaseType.linear,
+								"oncompletetarget", this.gameObject,
+								"oncomplete", "DesligarFilhoDois",
+								"name","filhoDois"
+								));
+						}
 						if(musicaFundoFilhoUm.volume != musicasDeFundo.volumeMaximo)
 						{
 							iTween.AudioTo(Instance.musicaFundoFilhoUmObjeto , iTween.Hash(

@@ -221,6 +221,15 @@ public class JogoTests : Cenario {
 		SoundManager.Botao ();
 		Assert.True (Imprimiu ("sound HitCerteiro", inicio) && Imprimiu ("sound Botao", inicio));
 
+		SoundManager.Instance.musicasDeFundo.tempoTransicao = 5;
+		Host.PressKey (KeyCode.Escape);
+		Ate (() => Application.loadedLevelName == "Menu");
+		Host.Wait (0.5f);
+		Host.Click ("Start");
+		Ate (() => Application.loadedLevelName == "Jogo");
+		Host.Wait (5.1f);
+		Assert.Equal ("Musica Jogo", fontes.Single (f => f.isPlaying).clip.name);
+
 		new GameObject ("SoundManager").AddComponent<SoundManager> ();
 		Host.Step ();
 		Assert.DoesNotContain (Host.Log, linha => linha.Contains (" error "));
