@@ -479,6 +479,12 @@ public class Utils : MonoBehaviour {
 						
 						rectFinal = new Rect( Screen.width/2 - larguraAux/2 , Screen.height/2 - alturaAux/2 ,larguraAux,alturaAux);
 					}
+					else
+					{
+						larguraAux = Screen.width;
+						alturaAux = larguraAux * ( (float)imagem.height/(float)imagem.width );
+						rectFinal = new Rect( Screen.width/2 - larguraAux/2 , Screen.height/2 - alturaAux/2 ,larguraAux,alturaAux);
+					}
 				}
 				else
 				{
@@ -506,6 +512,12 @@ public class Utils : MonoBehaviour {
 						larguraAux = alturaAux * ( (float)imagem.width/(float)imagem.height );
 						rectFinal = new Rect( Screen.width/2 - larguraAux/2 , Screen.height/2 - alturaAux/2 ,larguraAux,alturaAux);
 					}
+				}
+				else
+				{
+					alturaAux = Screen.height;
+					larguraAux = alturaAux * ( (float)imagem.width/(float)imagem.height );
+					rectFinal = new Rect( Screen.width/2 - larguraAux/2 , Screen.height/2 - alturaAux/2 ,larguraAux,alturaAux);
 				}
 			}
 			

@@ -45,6 +45,9 @@ public class UtilsTests : Cenario {
 		Assert.Equal (new Rect (575, 0, 450, 900), Utils.RectTelaInteiraProporcionalSemCortar (alta));
 		Assert.Equal (new Rect (-1000, 0, 3600, 900), Utils.RectTelaInteiraProporcionalCortando (larga));
 		Assert.Equal (new Rect (0, -1150, 1600, 3200), Utils.RectTelaInteiraProporcionalCortando (alta));
+		Host.SetScreen (900, 1600);
+		Assert.Equal (new Rect (0, -100, 900, 1800), Utils.RectTelaInteiraProporcionalCortando (alta));
+		Assert.Equal (new Rect (-2750, 0, 6400, 1600), Utils.RectTelaInteiraProporcionalCortando (larga));
 	}
 
 	[Fact]
