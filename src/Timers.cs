@@ -54,6 +54,7 @@ public class Timers : MonoBehaviour {
 	public	void	Iniciar(bool _crescente,float _tempoMaximo)
 	{
 		ativado = true;
+		chegouFinal = false;
 		crescente = _crescente;
 		tempoMaximo = _tempoMaximo;
 		tempoQuandoComecou = Time.time;

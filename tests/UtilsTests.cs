@@ -81,6 +81,9 @@ public class UtilsTests : Cenario {
 		Host.Wait (0.2f);
 		Assert.True (Utils.timer2.Completou ());
 		Assert.Equal (0, Utils.timer2.Tempo ());
+		Utils.timer2.Iniciar (false, 0.5f);
+		Assert.False (Utils.timer2.Completou ());
+		Host.Wait (0.6f);
 		Utils.timer2.Resetar ();
 		Assert.False (Utils.timer2.Completou ());
 		Assert.Equal (0.5f, Utils.timer2.Tempo ());
