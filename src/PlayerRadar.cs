@@ -219,12 +219,12 @@ public class PlayerRadar : MonoBehaviour {
 			barraObj2.transform.localScale = new Vector3(0, 1, 1);
 			barraObj3.transform.localScale = new Vector3(0, 1, 1);
 		} else if (valorBarraAtual < 20.0f){
-			porcentagem = valorBarraAtual/20.0f;
+			porcentagem = (valorBarraAtual - 10.0f)/10.0f;
 			barraObj1.transform.localScale = new Vector3(1, 1, 1);
 			barraObj2.transform.localScale = new Vector3(porcentagem, 1, 1);
 			barraObj3.transform.localScale = new Vector3(0, 1, 1);
 		} else {
-			porcentagem = valorBarraAtual/30.0f;
+			porcentagem = (valorBarraAtual - 20.0f)/10.0f;
 			barraObj1.transform.localScale = new Vector3(1, 1, 1);
 			barraObj2.transform.localScale = new Vector3(1, 1, 1);
 			barraObj3.transform.localScale = new Vector3(porcentagem, 1, 1);

@@ -50,7 +50,8 @@ public class JogoTests : Cenario {
 		Assert.True (PlayerRadar.Instance.tiroLaser.GetComponent<SpriteRenderer> ().enabled);
 		Host.Wait (0.3f);
 		Assert.False (PlayerRadar.Instance.tiroLaser.GetComponent<SpriteRenderer> ().enabled);
-		Assert.InRange (PlayerRadar.Instance.barraObj3.transform.localScale.x, 0.66f, 0.7f);
+		Assert.Equal (1, PlayerRadar.Instance.barraObj2.transform.localScale.x);
+		Assert.InRange (PlayerRadar.Instance.barraObj3.transform.localScale.x, 0, 0.05f);
 		Assert.False (Imprimiu ("sound GanhoTiroBarra", inicio));
 		Host.Wait (2);
 		Assert.True (Imprimiu ("sound GanhoTiroBarra", inicio));
