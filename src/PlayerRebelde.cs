@@ -232,8 +232,8 @@ public class PlayerRebelde : MonoBehaviour {
 					gruposControlaveis[i].MovimentandoByPlayer(gruposControlaveis[i].currentHorizontalSpeed, gruposControlaveis[i].currentVerticalSpeed);
 				} else {
 					if(!gruposControlaveis[i].iniciouNaveIA){
-						gruposControlaveis[i].currentHorizontalSpeed -= (velDesaceleracao * Mathf.Sign(gruposControlaveis[i].currentHorizontalSpeed));
-						gruposControlaveis[i].currentVerticalSpeed -= (velDesaceleracao * Mathf.Sign(gruposControlaveis[i].currentVerticalSpeed));
+						gruposControlaveis[i].currentHorizontalSpeed = Mathf.MoveTowards(gruposControlaveis[i].currentHorizontalSpeed, 0, velDesaceleracao);
+						gruposControlaveis[i].currentVerticalSpeed = Mathf.MoveTowards(gruposControlaveis[i].currentVerticalSpeed, 0, velDesaceleracao);
 						
 						gruposControlaveis[i].Movimentando(gruposControlaveis[i].currentHorizontalSpeed, gruposControlaveis[i].currentVerticalSpeed, false);
 						

@@ -176,6 +176,11 @@ namespace UnityEngine
 			return f >= 0 ? 1 : -1;
 		}
 
+		public static float MoveTowards(float current, float target, float maxDelta)
+		{
+			return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
+		}
+
 		public static float Sqrt(float f)
 		{
 			return (float)Math.Sqrt(f);
