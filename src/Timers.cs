@@ -12,7 +12,7 @@ public class Timers : MonoBehaviour {
 	private	float	tempoQuandoComecou = 0;
 	private	float	tempoMaximo = 0;
 	
-	private	bool	crescente;	//senao Ã© decrescente
+	private	bool	crescente;	//senao é decrescente
 	private	bool	chegouFinal;
 	private	bool	ativado;
 	

@@ -401,7 +401,7 @@ public class Utils : MonoBehaviour {
 				}
 				else
 				{
-					//A imagem Ã© mais alta que a tela, propor ela utilizando altura da tela
+					//A imagem é mais alta que a tela, propor ela utilizando altura da tela
 					alturaAux = Screen.height;
 					larguraAux = alturaAux * ( (float)imagem.width/(float)imagem.height );
 					
@@ -412,7 +412,7 @@ public class Utils : MonoBehaviour {
 			{
 				if(screenRelacao<1)
 				{
-					//A imagem Ã© mais baixa que a tela, propor ela utilizando largura da tela
+					//A imagem é mais baixa que a tela, propor ela utilizando largura da tela
 					larguraAux = Screen.width;
 					alturaAux = larguraAux * ( (float)imagem.height/(float)imagem.width );
 					
@@ -451,7 +451,7 @@ public class Utils : MonoBehaviour {
 	/// height; otherwise the image takes the screen width. For example, a 1600x900 screen and a
 	/// 1000x1000 image give width 1600 and height 1600, so the rect is (0, -350, 1600, 1600).
 	/// </summary>
-	static	public	Rect	RectTelaInteiraProporcionalCortando(Texture imagem)//passando um rect e o estilo ele retorna, um rect com a width e a height baseadas na width e na height da imagem cortando caso for maior que a tela, e fora vÃ£o haver pedaÃ§os fora da tela
+	static	public	Rect	RectTelaInteiraProporcionalCortando(Texture imagem)//passando um rect e o estilo ele retorna, um rect com a width e a height baseadas na width e na height da imagem cortando caso for maior que a tela, e fora vão haver pedaços fora da tela
 	{
 		
 		
@@ -488,7 +488,7 @@ public class Utils : MonoBehaviour {
 				}
 				else
 				{
-					//A imagem Ã© mais alta que a tela, propor ela utilizando largura da tela
+					//A imagem é mais alta que a tela, propor ela utilizando largura da tela
 					larguraAux = Screen.width;
 					alturaAux = larguraAux * ( (float)imagem.height/(float)imagem.width );
 					
