@@ -94,8 +94,7 @@ public class LoadingScreen : MonoBehaviour
             {
                 if (mostrarStatusLoading)
                 {
-                    float width = 0;
-                    width = Application.GetStreamProgressForLevel(sceneToLoad)*rectFinalProgressBar.width;
+                    float width = Application.GetStreamProgressForLevel(sceneToLoad)*rectFinalProgressBar.width;
 
                     if (progressBar != null)
                     {
@@ -125,8 +124,7 @@ public class LoadingScreen : MonoBehaviour
                         GUI.DrawTexture(rectFinalProgressBarBackground, progressBarBackground);
                     }
 
-                    float width = 0;
-                    width = async.progress*rectFinalProgressBar.width;
+                    float width = async.progress*rectFinalProgressBar.width;
 
                     if (progressBar != null)
                     {
