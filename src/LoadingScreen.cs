@@ -203,11 +203,11 @@ public class LoadingScreen : MonoBehaviour
 
     public void MostrarLoadingReal()
     {
-        StartCoroutine(CarregarCenaDiferenteMobileNumerator());
+        StartCoroutine(CarregarCenaDiferenteMobileEnumerator());
         mostrarBarraLoading = true;
     }
 
-    IEnumerator CarregarCenaDiferenteMobileNumerator()
+    IEnumerator CarregarCenaDiferenteMobileEnumerator()
     {
         async = Application.LoadLevelAsync(sceneToLoad);
         yield return async;
