@@ -153,23 +153,14 @@ public class Utils : MonoBehaviour {
 	/// </summary>
 	static public	float	ScaleWidth(float width)
 	{
-		float	widthCalculado;
-		
-		widthCalculado = width*Screen.width/widthT;
-		
-		
-		return widthCalculado;
+		return width*Screen.width/widthT;
 	}
 	/// <summary>
 	/// Same mapping for heights: 90 at reference 450 on a 900-high screen gives 180.
 	/// </summary>
 	static public	float	ScaleHeight(float height)
 	{
-		float	heightCalculado;
-		
-		heightCalculado = height*Screen.height/(heightT);
-		
-		return heightCalculado;
+		return height*Screen.height/heightT;
 	}
 	
 	/// <summary>
