@@ -90,8 +90,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void PosicionandoBombas () {
-		Vector3[] bombasPos = new Vector3[4];
-		bombasPos = new Vector3[] {new Vector3(Random.Range(posEsqInf.position.x, 0), Random.Range((posEsqSup.position.y + posEsqInf.position.y) / 2, posEsqSup.position.y), 0),
+		Vector3[] bombasPos = new Vector3[] {new Vector3(Random.Range(posEsqInf.position.x, 0), Random.Range((posEsqSup.position.y + posEsqInf.position.y) / 2, posEsqSup.position.y), 0),
 									new Vector3(Random.Range(posEsqInf.position.x, 0), Random.Range(posEsqInf.position.y, (posEsqSup.position.y + posEsqInf.position.y) / 2), 0),
 									new Vector3(Random.Range(0, posDirInf.position.x), Random.Range((posEsqSup.position.y + posEsqInf.position.y) / 2, posEsqSup.position.y), 0),
 									new Vector3(Random.Range(0, posDirInf.position.x), Random.Range(posEsqInf.position.y, (posEsqSup.position.y + posEsqInf.position.y) / 2), 0)};
