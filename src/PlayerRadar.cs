@@ -211,7 +211,7 @@ public class PlayerRadar : MonoBehaviour {
 	}
 	
 	void MostrandoBarraNovo(){
-		float porcentagem = valorBarraAtual/valorBarraMax;
+		float porcentagem;
 		
 		if(valorBarraAtual < 10.0f){
 			porcentagem = valorBarraAtual/10.0f;
