@@ -454,11 +454,11 @@ public class SoundManager : MonoBehaviour {
 			// other.
 			if(detectAudioListener)
 			{
-				AudioSource teste =	objetoListener.AddComponent<AudioSource>();
-				teste.playOnAwake = false;
-				teste.clip = somBotao;
-				teste.Play();
-				Destroy(teste,somBotao.length);
+				AudioSource fonteTemporaria =	objetoListener.AddComponent<AudioSource>();
+				fonteTemporaria.playOnAwake = false;
+				fonteTemporaria.clip = somBotao;
+				fonteTemporaria.Play();
+				Destroy(fonteTemporaria,somBotao.length);
 			}
 			else
 			{
@@ -484,11 +484,11 @@ public class SoundManager : MonoBehaviour {
 		{	
 			if(detectAudioListener)
 			{
-				AudioSource teste =	objetoListener.AddComponent<AudioSource>();
-				teste.playOnAwake = false;
-				teste.clip = clipe;
-				teste.Play();
-				Destroy(teste,clipe.length);
+				AudioSource fonteTemporaria =	objetoListener.AddComponent<AudioSource>();
+				fonteTemporaria.playOnAwake = false;
+				fonteTemporaria.clip = clipe;
+				fonteTemporaria.Play();
+				Destroy(fonteTemporaria,clipe.length);
 			}
 			else
 			{
