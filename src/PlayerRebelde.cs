@@ -90,9 +90,9 @@ public class PlayerRebelde : MonoBehaviour {
 
 		for(int i = 0; i < gruposControlaveis.Length; i++){
 			if(i == currentGroup){
-				bombaCheiaMoldura[i].gameObject.SetActive(true);
+				bombaCheiaMoldura[i].SetActive(true);
 			} else {
-				bombaCheiaMoldura[i].gameObject.SetActive(false);
+				bombaCheiaMoldura[i].SetActive(false);
 			}
 		}
 	}
