@@ -142,7 +142,7 @@ public class PlayerRebelde : MonoBehaviour {
 			tempList.Add(gruposPossiveis[i]);
 		}
 		
-		for(int i = 0; i < 3; i++){
+		for(int i = 0; i < gruposControlaveis.Length; i++){
 			int sorteio = UnityEngine.Random.Range(0, tempList.Count);
 			
 			gruposControlaveis[i] = tempList[sorteio];
