@@ -25,7 +25,7 @@ public class PlayerRebelde : MonoBehaviour {
 
 	private static PlayerRebelde instance;
 	
-	private int acheiAlguem;
+	private int grupoAntesDaTroca;
 
 	public static PlayerRebelde Instance
 	{
@@ -156,7 +156,7 @@ public class PlayerRebelde : MonoBehaviour {
 	}
 	
 	void AlternandoEntreGrupos(){
-		acheiAlguem = currentGroup;
+		grupoAntesDaTroca = currentGroup;
 		currentGroup++;
 		if(currentGroup > 2){
 			currentGroup = 0;
@@ -197,7 +197,7 @@ public class PlayerRebelde : MonoBehaviour {
 		if(currentGroup > 2){
 			currentGroup = 0;
 		}
-		if(!gruposControlaveis[currentGroup].jaMorri && !gruposControlaveis[currentGroup].estouMorrendo && currentGroup != acheiAlguem){
+		if(!gruposControlaveis[currentGroup].jaMorri && !gruposControlaveis[currentGroup].estouMorrendo && currentGroup != grupoAntesDaTroca){
 			SoundManager.Som(alternarGrupo);
 
 			if(GameManager.Instance.perRebelde != null){
